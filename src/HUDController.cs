@@ -223,7 +223,7 @@ public class HUDController : MonoBehaviour {
 	public void ResumeGame(){
 		isPaused = false;
 		pauseScreen.SetActive(false);
-		Time.timeScale = 0.5f;
+		Time.timeScale = 1;
 	}
 
 	public void OnPressedSkipTutorialForTap(){

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SmartIAPLib;
 
 public class UtilityTools : MonoBehaviour
 {
@@ -42,7 +43,7 @@ public class UtilityTools : MonoBehaviour
     }
     void Start()
     {
-       
+        SmartIAP.Instance().OnPurchaseSuccess += OnPurchaseZombieTags;
     }
 
     public void Purchase50ZTags()

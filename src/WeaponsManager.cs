@@ -124,7 +124,7 @@ public class WeaponsManager : MonoBehaviour
     }
     public void DrawCurrentWeapon()
     {
-        Instance.activeWeapon.SetActive(false);
+        Instance.activeWeapon.SetActive(true);
     }
 
     IEnumerator SetOffCurrentWeaponWithDelay(float delay)
