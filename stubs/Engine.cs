@@ -393,6 +393,7 @@ namespace UnityEngine
             if (g.GetComponent<Image>() is Image i) s.Add("fill " + F(i.fillAmount) + ", sprite " + (i.sprite == null ? "none" : i.sprite.name) + (i.color == Color.white ? "" : ", color " + i.color));
             if (g.GetComponent<Slider>() is Slider sl) s.Add("value " + F(sl.value));
             if (g.GetComponent<Button>() is Button b) s.Add("button " + (b.enabled ? "enabled" : "disabled") + (b.interactable ? ", interactable" : ", not interactable"));
+            if (g.GetComponent<AudioSource>() is AudioSource a) s.Add("sound " + (a.clip == null ? "none" : a.clip.name) + ", volume " + F(a.volume) + (a.isPlaying ? ", playing" : ""));
             if (g.GetComponent<CanvasGroup>() is CanvasGroup cg) s.Add("alpha " + F(cg.alpha));
             if (g.transform.localScale.x != 1) s.Add("scale " + F(g.transform.localScale.x));
             return g.name + ": " + string.Join(", ", s);
