@@ -20,9 +20,6 @@ public class InventoryGun : ScriptableObject
 
     public void UpgradeGun()
     {
-        if (upgradeCostIndex >= upgradeCosts.Length)
-            return;
-
         int cost = upgradeCosts[upgradeCostIndex];
         if (PrefsManager.zTagsAmount < cost)
         {

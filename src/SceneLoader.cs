@@ -36,8 +36,7 @@ public class SceneLoader : MonoBehaviour
         AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName);
         while (!operation.isDone)
         {
-            if (UIController.Instance != null)
-                UIController.Instance.progressBar.fillAmount = operation.progress;
+            UIController.Instance.progressBar.fillAmount = operation.progress;
             yield return null;
         }
     }

@@ -30,10 +30,9 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) => lastOneShot = c;
+        public void PlayOneShot(AudioClip c) { } // a one-shot leaves no state to show; there is no audio device
     }
 
     public class ParticleSystem : Component
@@ -151,8 +150,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => values[key] = value;
         public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value;
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 }

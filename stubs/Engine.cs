@@ -120,7 +120,7 @@ namespace UnityEngine
         }
 
         // Runs a coroutine up to its next yield; false once it has finished.
-        internal static bool Step(MonoBehaviour owner, Routine r)
+        internal static bool Step(Routine r)
         {
             try
             {
@@ -245,7 +245,7 @@ namespace UnityEngine
             Console.WriteLine("scene " + scene + " loaded");
         }
 
-        static IEnumerable<Behaviour> Running(Func<Behaviour, bool> filter)
+        static List<Behaviour> Running(Func<Behaviour, bool> filter)
         {
             List<Behaviour> list = new List<Behaviour>();
             foreach (GameObject g in objects)
@@ -264,7 +264,7 @@ namespace UnityEngine
             Input.mouseAxes = Input.nextMouseAxes;
             Input.nextMouseAxes = Vector2.zero;
 
-            for (List<Behaviour> fresh; (fresh = Running(b => !b.started).ToList()).Count > 0;)
+            for (List<Behaviour> fresh; (fresh = Running(b => !b.started)).Count > 0;)
                 foreach (Behaviour b in fresh)
                     if (!b.started && !b.dying) { b.started = true; Send(b, "Start"); }
 
@@ -281,7 +281,7 @@ namespace UnityEngine
                     if (mb.dying || !mb.gameObject.activeInHierarchy || !mb.routines.Contains(r)) break;
                     if (r.frame == frameCount || (r.op != null && !r.op.isDone)) continue;
                     if (r.wait > 0 && (r.wait -= Time.deltaTime) > 0) continue;
-                    if (!Step(mb, r)) mb.routines.Remove(r);
+                    if (!Step(r)) mb.routines.Remove(r);
                 }
 
             for (int i = 0; i < doomed.Count; i++)

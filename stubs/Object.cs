@@ -143,11 +143,10 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Engine.Routine r = new Engine.Routine { body = routine, frame = Engine.frameCount };
-            if (Engine.Step(this, r)) routines.Add(r);
+            if (Engine.Step(r)) routines.Add(r);
             return new Coroutine();
         }
 
-        public void StopAllCoroutines() => routines.Clear();
         public static void print(object message) => Debug.Log(message);
     }
 
