@@ -255,7 +255,9 @@ namespace UnityEngine
             return list;
         }
 
-        public static void Frame()
+        // Input from the console (a click, a press, a drag, a slider) is delivered inside the frame, after its Start
+        // calls and before its Updates, as Unity's EventSystem does.
+        public static void Frame(Action input = null)
         {
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -273,6 +275,9 @@ namespace UnityEngine
                 foreach (Behaviour b in Running(b => b.started)) if (!b.dying) Send(b, "FixedUpdate");
                 Physics.Step();
             }
+            if (input != null)
+                try { input(); }
+                catch (Exception e) { Report(e); }
             foreach (Behaviour b in Running(b => b.started)) if (!b.dying && b.isActiveAndEnabled) Send(b, "Update");
 
             foreach (MonoBehaviour mb in Running(b => b is MonoBehaviour m && m.routines.Count > 0).Cast<MonoBehaviour>())
@@ -356,26 +361,34 @@ namespace UnityEngine
             }
             GameObject g = w.Length > 1 ? Find(w[1]) : null;
             if (g == null) { Console.WriteLine("no object named " + (w.Length > 1 ? w[1] : "")); return; }
+            if (verb == "show") { Console.WriteLine(Describe(g)); return; }
             PointerEventData e = new PointerEventData(EventSystem.current) { pressPosition = pressPosition, position = pressPosition };
+            Action input = null;
             switch (verb)
             {
                 case "click":
-                    if (w.Length > 2 && g.GetComponent<TextPic>() is TextPic pic) pic.onHrefClick.Invoke(w[2]);
-                    else if (g.GetComponent<Button>()?.Click() != true) Console.WriteLine(w[1] + " does not respond to a click");
+                    input = () =>
+                    {
+                        if (w.Length > 2 && g.GetComponent<TextPic>() is TextPic pic) pic.onHrefClick.Invoke(w[2]);
+                        else if (g.GetComponent<Button>()?.Click() != true) Console.WriteLine(w[1] + " does not respond to a click");
+                    };
                     break;
                 case "down":
                     pressPosition = new Vector2(Screen.width / 2f, Screen.height / 2f);
                     e.pressPosition = e.position = pressPosition;
-                    Handlers<IPointerDownHandler>(g, h => h.OnPointerDown(e));
+                    input = () => Handlers<IPointerDownHandler>(g, h => h.OnPointerDown(e));
                     break;
-                case "up": Handlers<IPointerUpHandler>(g, h => h.OnPointerUp(e)); break;
+                case "up": input = () => Handlers<IPointerUpHandler>(g, h => h.OnPointerUp(e)); break;
                 case "drag":
                     e.position = pressPosition + new Vector2(Number(w[2]), Number(w[3]));
-                    Handlers<IDragHandler>(g, h => h.OnDrag(e));
+                    input = () => Handlers<IDragHandler>(g, h => h.OnDrag(e));
                     break;
-                case "slide": g.GetComponent<Slider>().value = Number(w[2]); break;
-                case "show": Console.WriteLine(Describe(g)); break;
+                case "slide":
+                    float value = Number(w[2]);
+                    input = () => g.GetComponent<Slider>().value = value;
+                    break;
             }
+            Frame(input);
         }
 
         static void Handlers<T>(GameObject g, Action<T> call)
@@ -396,6 +409,13 @@ namespace UnityEngine
             if (g.GetComponent<AudioSource>() is AudioSource a) s.Add("sound " + (a.clip == null ? "none" : a.clip.name) + ", volume " + F(a.volume) + (a.isPlaying ? ", playing" : ""));
             if (g.GetComponent<CanvasGroup>() is CanvasGroup cg) s.Add("alpha " + F(cg.alpha));
             if (g.transform.localScale.x != 1) s.Add("scale " + F(g.transform.localScale.x));
+            string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
+            float Signed(float a) => a > 180 ? a - 360 : a;
+            Transform tr = g.transform;
+            s.Add("position " + V(tr.localPosition));
+            if (tr.localRotation != Quaternion.identity)
+                s.Add("rotation " + V(new Vector3(Signed(tr.localRotation.eulerAngles.x), Signed(tr.localRotation.eulerAngles.y), Signed(tr.localRotation.eulerAngles.z))));
+            if (tr.childCount > 0) s.Add("children " + string.Join(" ", tr.children.Select(c => c.name)));
             return g.name + ": " + string.Join(", ", s);
         }
     }

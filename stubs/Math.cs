@@ -63,6 +63,19 @@ namespace UnityEngine
             return qy * qx * qz;
         }
 
+        // In degrees, 0..360, for the same order as Euler.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float sx = Mathf.Clamp(2 * (w * x - y * z), -1, 1);
+                Vector3 r = new Vector3((float)Math.Asin(sx),
+                    (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)),
+                    (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))) * Mathf.Rad2Deg;
+                return new Vector3((r.x + 360) % 360, (r.y + 360) % 360, (r.z + 360) % 360);
+            }
+        }
+
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -130,6 +143,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180);
+        public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Round(float f) => (float)Math.Round(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         // Unity's Sign is 1 for 0.

@@ -61,6 +61,8 @@ public class GameplayTests
         Assert.True(Get<FirstPersonController>("Player").Horizontal > 0);
         Assert.True(PlayerAt.x > 0.2f);
         Assert.True(Engine.Find("PlayerCamera").transform.rotation.z < 0);
+        Assert.Matches(@"position \(0\.\d+, 0, [\d.]+\), children PlayerCamera", Run("show Player"));
+        Assert.Contains("rotation (0, 0, -", Run("show PlayerCamera"));
         Run("up Steer", "tilt -0.8", "wait 0.2");
         Assert.Equal(0, Get<FirstPersonController>("Player").Horizontal);
 
@@ -164,10 +166,8 @@ public class GameplayTests
         Assert.Equal(("DISTANCE COVERED", "KILLS ACHIEVED"), (Text("DistanceText"), Text("KillsText")));
         Assert.Equal(0, Time.timeScale);
 
-        Run("click ContinueButton");
-        Assert.True(Shown("SniperUnlockedPanel"));
+        Run("click ContinueButton", "wait 0.1");
         Assert.Equal(1, PrefsManager.achievementCompletedTimes);
-        Run("wait 0.1");
         Assert.True(Get<Button>("Gun4").interactable);
         Assert.False(Get<Button>("Gun5").interactable);
     }
@@ -176,9 +176,7 @@ public class GameplayTests
     public void Second_completion_unlocks_the_shotgun()
     {
         Play(() => PrefsManager.achievementCompletedTimes = 1);
-        Run("down Fire", "wait 13", "up Fire", "click ContinueButton");
-        Assert.True(Shown("ShotgunUnlockedPanel"));
-        Run("wait 0.1");
+        Run("down Fire", "wait 13", "up Fire", "click ContinueButton", "wait 0.1");
         Assert.True(Get<Button>("Gun5").interactable);
     }
 

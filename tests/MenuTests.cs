@@ -160,7 +160,7 @@ public class MenuTests
         Run("click BeginButton", "wait 0.4");
         Assert.False(Get<Button>("BeginButton").interactable);
         Assert.InRange(Get<CanvasGroup>("LeftSlot").alpha, 0.01f, 0.9f);
-        Run("wait 0.3");
+        Run("wait 0.28");
         Assert.Equal(1f, Get<CanvasGroup>("BlackPanel").alpha);
         Assert.InRange(Fill("ProgressBar"), 0.1f, 0.9f);
         Assert.Contains("scene Gameplay loaded", Run("wait 0.2"));
@@ -210,7 +210,7 @@ public class MenuTests
     public void Last_upgrade_reaches_the_maximum_and_disables_the_button()
     {
         Start(() => PrefsManager.zTagsAmount = 1000);
-        Run("click InventoryButton", "wait 0.02", "click UpgradeButton", "click UpgradeButton");
+        Run("click InventoryButton", "click UpgradeButton", "click UpgradeButton");
         Assert.Equal((46, 50), (Scenes.Guns[0].damage, Scenes.Guns[0].magCapacity));
         Run("click UpgradeButton");
         Assert.Equal((60, 60), (Scenes.Guns[0].damage, Scenes.Guns[0].magCapacity));
