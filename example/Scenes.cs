@@ -384,12 +384,12 @@ public static class Scenes
         hud.sniperActivationPanel = Obj("SniperUnlockedPanel", hudObj, false);
         hud.shotGunActivationPanel = Obj("ShotgunUnlockedPanel", hudObj, false);
 
-        // Road side trees.
+        // Road side trees, with a collider that the aim can hit.
         TreeSpawner trees = Obj("TreeSpawner").AddComponent<TreeSpawner>();
         GameObject points = Obj("TreeSpawnPoints");
         trees.spawnPoint = points.transform;
         for (int i = 0; i < 8; i++) Obj("TreeSpawnPoint" + i, points, new Vector3(i % 2 == 0 ? -6 : 6, 0, 10 + 12 * i));
-        for (int i = 1; i <= 2; i++) trees.trees.Add(Engine.Prefab(Obj("Tree" + i)));
+        for (int i = 1; i <= 2; i++) trees.trees.Add(Engine.Prefab(Col(Obj("Tree" + i), 2).gameObject));
 
         // Zombies on the road ahead.
         for (int i = 0; i < 3; i++)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// A zombie: walks toward the player, hurts the player on contact, dies at zero health.
+// A zombie: walks toward the player, hurts the player on contact, dies and leaves the road at zero health.
 public class EnemyController : MonoBehaviour {
 
 	public float health = 100;
@@ -33,6 +33,7 @@ public class EnemyController : MonoBehaviour {
 			isDead = true;
 			StaticClass.zombieDeathCount++;
 			HUDController.Instance.UpdateZombieDeathCount();
+			Destroy(gameObject);
 		}
 	}
 }

@@ -80,8 +80,10 @@ public class GameplayTests
         Assert.Equal(("30", "120"), (Text("M4A1AmmoText"), Text("M4A1ReserveText")));
         Assert.Equal(Color.red, Get<Image>("CrossHair(Clone)").color);
 
-        Run("down Fire", "wait 1", "up Fire");
+        string hits = Run("down Fire", "wait 1", "up Fire");
         Assert.Equal("21", Text("M4A1AmmoText"));
+        Assert.Equal(5, hits.Split('\n').Count(line => line == "Zombie1Body"));
+        Assert.EndsWith("Zombie2Body", hits.Trim());
         Assert.Equal("1", Text("KillsText"));
         Assert.Equal(1, StaticClass.zombieDeathCount);
 
@@ -89,6 +91,16 @@ public class GameplayTests
         Assert.Equal(("30", "111"), (Text("M4A1AmmoText"), Text("M4A1ReserveText")));
         Run("down Fire", "wait 0.3", "up Fire", "click ReloadButton", "wait 1.6");
         Assert.Equal(("30", "108"), (Text("M4A1AmmoText"), Text("M4A1ReserveText")));
+    }
+
+    [Fact]
+    public void Crosshair_is_white_over_a_roadside_tree_and_red_over_a_zombie()
+    {
+        Play(() => PrefsManager.shootMode = "Tilt");
+        Run("tilt 1", "wait 1.1", "tilt 0", "wait 0.1");
+        Assert.Equal(Color.white, Get<Image>("CrossHair(Clone)").color);
+        Run("tilt -1", "wait 1.1", "tilt 0", "wait 0.1");
+        Assert.Equal(Color.red, Get<Image>("CrossHair(Clone)").color);
     }
 
     [Fact]
