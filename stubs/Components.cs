@@ -3,6 +3,9 @@
 // no audio device; state that a player would see is kept so the console's `show` and the tests can read it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -139,10 +142,12 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    // Kept in memory for the run of the program.
+    // Kept in memory; the start reads them from one file and writes them back when it ends (Load and Save), as Unity
+    // keeps them on disk between launches. Tests stay in memory.
     public static class PlayerPrefs
     {
         internal static Dictionary<string, object> values = new Dictionary<string, object>();
+        static string file;
         static T Get<T>(string key, T fallback) => values.TryGetValue(key, out object v) && v is T t ? t : fallback;
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
         public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
@@ -151,5 +156,23 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value;
         public static void DeleteAll() => values.Clear();
+
+        // One line a key: key, type and value, tab-separated.
+        public static void Load(string path)
+        {
+            file = path;
+            if (!File.Exists(path)) return;
+            foreach (string[] p in File.ReadAllLines(path).Select(line => line.Split('\t', 3)))
+                values[p[0]] = p[1] == "int" ? int.Parse(p[2], CultureInfo.InvariantCulture)
+                    : p[1] == "float" ? float.Parse(p[2], CultureInfo.InvariantCulture) : (object)p[2];
+        }
+
+        public static void Save()
+        {
+            if (file == null) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            File.WriteAllLines(file, values.Select(v => v.Key + "\t" + (v.Value is int ? "int" : v.Value is float ? "float" : "string")
+                + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+        }
     }
 }

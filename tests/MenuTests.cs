@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using SmartIAPLib;
 using UnityEngine;
@@ -32,6 +33,20 @@ public class MenuTests
         Assert.False(Get<Button>("Gun5").interactable);
         Assert.Equal(("100", "3"), (Text("TargetDistanceText"), Text("TargetKillsText")));
         Assert.Equal(("77", "5", "120"), (Text("BestDistanceText"), Text("BestKillsText"), Text("ZTagsText")));
+    }
+
+    [Fact]
+    public void Saved_prefs_are_read_back_from_their_file_at_the_next_start()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs");
+        Start(() => PlayerPrefs.Load(file));
+        Run("click SettingsButton", "slide MusicSlider 0.3", "click TiltButton", "click PlayButton", "click Gun1");
+        PlayerPrefs.Save();
+        Start(() => PlayerPrefs.Load(file));
+        Directory.Delete(Path.GetDirectoryName(file), true);
+        Assert.Equal(0.3f, Get<Slider>("MusicSlider").value);
+        Assert.True(Engine.Find("TiltButtonTick").activeSelf);
+        Assert.True(Shown("Gun1Marker"));
     }
 
     [Fact]
