@@ -412,9 +412,9 @@ namespace UnityEngine
             string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
             float Signed(float a) => a > 180 ? a - 360 : a;
             Transform tr = g.transform;
+            Vector3 r = tr.localRotation.eulerAngles;
             s.Add("position " + V(tr.localPosition));
-            if (tr.localRotation != Quaternion.identity)
-                s.Add("rotation " + V(new Vector3(Signed(tr.localRotation.eulerAngles.x), Signed(tr.localRotation.eulerAngles.y), Signed(tr.localRotation.eulerAngles.z))));
+            if (tr.localRotation != Quaternion.identity) s.Add("rotation " + V(new Vector3(Signed(r.x), Signed(r.y), Signed(r.z))));
             if (tr.childCount > 0) s.Add("children " + string.Join(" ", tr.children.Select(c => c.name)));
             return g.name + ": " + string.Join(", ", s);
         }
