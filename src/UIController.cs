@@ -511,7 +511,7 @@ public class UIController : MonoBehaviour
         float initialScale = gobj.transform.localScale.x;
         float t = 0.0f;
         // An icon already at or above maxScale is left as it is.
-        while(gobj.transform.localScale.x < maxScale)
+        while(t < 1 && gobj.transform.localScale.x < maxScale)
         {
             t = t + Time.deltaTime * scalingSpeed;
             float tempScaleVal = Mathf.Lerp(initialScale, maxScale, t);
@@ -522,14 +522,14 @@ public class UIController : MonoBehaviour
 
     /// <summary>
     /// Mirror of ScaleUp toward minScale. Switching quickly can leave a ScaleUp and ScaleDown on
-    /// the same icon running together.
+    /// the same icon running together; each ends once its t reaches 1, so the later one sets the size.
     /// </summary>
     IEnumerator ScaleDown(GameObject gobj)
     {
         float initialScale = gobj.transform.localScale.x;
         float t = 0.0f;
 
-        while(gobj.transform.localScale.x > minScale)
+        while(t < 1 && gobj.transform.localScale.x > minScale)
         {
             t = t + Time.deltaTime * scalingSpeed;
             float tempScaleVal = Mathf.Lerp(initialScale, minScale, t);

@@ -37,6 +37,7 @@ public class UtilityTools : MonoBehaviour
         else
         {
             Destroy(this);
+            return;
         }
         DontDestroyOnLoad(this);
         weapons = new List<GameObject>();

@@ -62,19 +62,20 @@ public class Weapon : MonoBehaviour
         currentBullets = bulletsPerMag;
         bulletsLeftText.text = bulletsLeft.ToString();
         currentBulletsText.text = currentBullets.ToString();
-        HUDController.Instance.reloadButton.onClick.AddListener(DoReload);
     }
 
     private void OnEnable()
     {
         instantiatedCrossHair.SetActive(true);
         UpdateBulletsText();
+        HUDController.Instance.reloadButton.onClick.AddListener(DoReload);
     }
 
     private void OnDisable()
     {
         if (instantiatedCrossHair != null)
             instantiatedCrossHair.SetActive(false);
+        HUDController.Instance.reloadButton.onClick.RemoveListener(DoReload);
     }
 
     void Update()
@@ -128,9 +129,12 @@ public class Weapon : MonoBehaviour
 
         if (currentBullets > 0)
         {
-            FireInAutoMode();
-            FireInSemiAutoMode();
-            FireInSpreadMode();
+            if (shootMode == shootModeEnum.SemiAutomatic)
+                FireInSemiAutoMode();
+            else if (shootMode == shootModeEnum.Spread)
+                FireInSpreadMode();
+            else
+                FireInAutoMode();
         }
         else if (bulletsLeft > 0)
         {
@@ -189,7 +193,7 @@ public class Weapon : MonoBehaviour
          RaycastHit[] hits =  Physics.SphereCastAll(shootPoint.position, sphereRadius, shootPoint.transform.forward, 50);
 
         BulletEjection();
-        for (int i = 1; i < hits.Length; i++)
+        for (int i = 0; i < hits.Length; i++)
         {
             if (hits[i].transform.gameObject.CompareTag("Enemy"))
             {

@@ -86,6 +86,7 @@ public class WeaponsManager : MonoBehaviour
 
             animator = activeWeapon.GetComponent<Animator>();
             animator.Play("draw reverse");
+            animator.Update(0);
             length = animator.GetCurrentAnimatorStateInfo(0).length;
             for (int i = 0; i < weapons.Count; i++)
             {
@@ -104,6 +105,7 @@ public class WeaponsManager : MonoBehaviour
            
             animator = activeWeapon.GetComponent<Animator>();
             animator.Play("draw reverse");
+            animator.Update(0);
             length = animator.GetCurrentAnimatorStateInfo(0).length;
             for (int i = 0; i < weapons.Count; i++)
             {

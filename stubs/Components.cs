@@ -79,10 +79,13 @@ namespace UnityEngine
 
         void OnEnable() => Play(entryState);
 
-        void Update()
+        void Update() => Update(Time.deltaTime);
+
+        // Advances the animator by deltaTime at once, as Unity's Animator.Update does.
+        public void Update(float deltaTime)
         {
             if (state == "idle") return;
-            time += Time.deltaTime;
+            time += deltaTime;
             states.TryGetValue(state, out var s);
             if (time < s.length) return;
             Play("idle");

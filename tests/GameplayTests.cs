@@ -114,7 +114,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Swap_button_switches_between_the_rifle_and_the_hand_gun_which_fires_once_a_press()
+    public void Swap_button_switches_between_the_rifle_and_the_hand_gun_which_fires_once_a_press_through_each_zombie_in_line()
     {
         Play();
         Assert.Equal("deagle icon", Get<Image>("SwapButton").sprite.name);
@@ -123,7 +123,9 @@ public class GameplayTests
         Assert.True(Shown("DEagle(Clone)"));
         Assert.Equal("m4a1 icon", Get<Image>("SwapButton").sprite.name);
 
-        Run("down Fire", "wait 1", "up Fire", "down Fire", "up Fire");
+        Run("down Fire");
+        Assert.Equal((65f, 65f), (Get<EnemyController>("Zombie1").health, Get<EnemyController>("Zombie2").health));
+        Run("wait 1", "up Fire", "down Fire", "up Fire");
         Assert.Equal("5", Text("DEagleAmmoText"));
 
         Run("click SwapButton", "wait 1.2");
