@@ -10,7 +10,7 @@ static class Program
     static void Main()
     {
         // Saved settings, loadout, scores and unlocks are kept between launches in the user's application-data folder.
-        PlayerPrefs.Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "zombie-runner", "prefs"));
+        PlayerPrefs.Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "zombie-runner", "prefs"));
         Scenes.Register();
         SceneManager.LoadScene("Menu");
         // The first frame loads Menu and the second runs its Start, so the first command sees the menu as a player would.
