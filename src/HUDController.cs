@@ -183,13 +183,13 @@ public class HUDController : MonoBehaviour {
 		pauseButton.SetActive(false);
 		
 		StartCoroutine(FadeOutHUDElements());
-		StartCoroutine(LoadGaveOverScene());
+		StartCoroutine(LoadGameOverScene());
 	}
 
 	/// <summary>
 	/// Waits 4 s of scaled time. The HUD fade at rate 0.5 has finished by 2 s.
 	/// </summary>
-	IEnumerator LoadGaveOverScene(){
+	IEnumerator LoadGameOverScene(){
 		yield return new WaitForSeconds(4);
 		SceneManager.LoadScene("GameOver");
 	}

@@ -13,12 +13,12 @@ public class PressPlay : MonoBehaviour
     public CanvasGroup distanceScoreRegion;
     public CanvasGroup killScoreRegion;
     private CanvasGroup buttonCanvasGroup;
-    private Button playButtton;
+    private Button playButton;
 
 
     private void Awake()
     {
-        playButtton = GetComponent<Button>();
+        playButton = GetComponent<Button>();
         buttonCanvasGroup = GetComponent<CanvasGroup>();
     }
     // Start is called before the first frame update

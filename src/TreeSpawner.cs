@@ -9,15 +9,15 @@ public class TreeSpawner : MonoBehaviour
     public List<GameObject> trees = new List<GameObject>();
     List<Transform> spawnPoints = new List<Transform>();
     List<int> randomNumbers = new List<int>();
-    int noOfEnemies;
+    int noOfTrees;
     void Start()
     {
         for(int i = 0; i < spawnPoint.childCount; i++)
         {
             spawnPoints.Add(spawnPoint.GetChild(i));
         }
-        noOfEnemies = GenerateRandomNumber();
-        for (int j = 0; j < noOfEnemies; j++)
+        noOfTrees = GenerateRandomNumber();
+        for (int j = 0; j < noOfTrees; j++)
         {
             if (randomNumbers != null)
             {
