@@ -46,7 +46,7 @@ public class TreeSpawner : MonoBehaviour
         }
         for (int l = 0; l < randomNumbers.Count; l++)
         {
-            GameObject CLone = Instantiate(trees[Random.Range(0,trees.Count)], spawnPoints[randomNumbers[l]]);
+            Instantiate(trees[Random.Range(0,trees.Count)], spawnPoints[randomNumbers[l]]);
            
         }
     }

@@ -185,7 +185,7 @@ public class UIController : MonoBehaviour
     {
         var width = Screen.width;
         var height = Screen.height;
-        var r = (float)width / (float)height;
+        var r = (float)width / height;
 
         // The ratio is rounded to a whole number before comparing, so 4:3 rounds to 1 and so does
         // any ratio under 1.5; 16:9 is 1.78, rounds to 2 and keeps the default field of view.

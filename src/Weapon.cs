@@ -293,8 +293,6 @@ public class Weapon : MonoBehaviour
         }
         if (currentBullets < bulletsPerMag && bulletsLeft > 0)
         {
-            AnimatorStateInfo stateInfo = anim.GetCurrentAnimatorStateInfo(0);
-
             anim.CrossFadeInFixedTime("reload", 0.1f);
 
 
